@@ -1,0 +1,6 @@
+public class AssetBaseM : AssetMainM {
+	
+	public int price;
+	public byte tier;
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AssetColor : AssetBaseM {
+
+	public Color color=Color.white;
+}

@@ -1,0 +1,4 @@
+public class AssetTrafficCar : AssetMainM {
+
+	public int spawnRate;
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+using System.Collections.Generic;
+
+public class MnOneSignal : Singleton<MnOneSignal>
+{
+        void Start ()
+        {
+                OneSignal.Init("YOUR_ONESIGNAL_APP_ID",
+                        "YOUR_GOOGLE_PROJECT_NUMBER", HandleNotification);
+        }
+        
+        private static void HandleNotification (string message, Dictionary<string, object> additionalData, bool isActive)
+        {
+        }
+}

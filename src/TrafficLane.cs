@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class TrafficLane : MonoBehaviour 
+{
+	public Vector3 speed = new Vector3(0,0,25);
+
+	void Update ()
+	{
+		Move();
+	}
+
+	void Move()
+	{
+		transform.Translate (speed * Time.deltaTime);
+	}
+	
+	public void OnGamePause(object value)
+	{
+		// Pause toggles Update, which stops the lane and the cars parented to it.
+		bool v = (bool) value;
+		if (v == true)
+			enabled = false;
+		else
+			enabled = true;
+	}
+}
