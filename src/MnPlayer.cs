@@ -34,6 +34,10 @@ public class MnPlayer : Singleton<MnPlayer>
 
 	public void ResetGame()
 	{
+		playerSave = new PlayerSave();
+		playerSave.pName = "GS"+Random.Range(0, 1000000);
+		profile.fbLog = false;
+		MnAssets.ins.LoadSaves();
 	}
 
 	public bool AddMoney(int value)
@@ -111,6 +115,8 @@ public class PlayerSave : ISerializable
 	public string layout = "left";
 	public string quality = "medium";
 
+	public PlayerSave() {}
+
 	public PlayerSave(SerializationInfo info, StreamingContext context)
 	{
 		GetValue.MyGetString(info, ref pName, "pName");
@@ -183,6 +189,8 @@ public class Profile : ISerializable
 	public Sprite pPicS;
 	public Texture2D pPic;
 	byte[] pPicB;
+
+	public Profile() {}
 
 	public Profile(SerializationInfo info, StreamingContext context)
 	{

@@ -110,7 +110,7 @@ public class RacingCar : MonoBehaviour
 	{
 		// curGear is an index into gearPassSpeeds and must stay below its length, since
 		// gearPassSpeeds[curGear] is read in FixedUpdate.
-		if (curGear < gearPassSpeeds.Length && velocity.z >= gearPassSpeeds[curGear])
+		if (curGear < gearPassSpeeds.Length - 1 && velocity.z >= gearPassSpeeds[curGear])
 		{
 			curGear ++;
 			gearTime = gearPassTime;
@@ -124,6 +124,21 @@ public class RacingCar : MonoBehaviour
 		{
 			curGear --;
 		}
+	}
+
+	void Awake()
+	{
+		Messenger<string, object>.AddListener("OnGamePause", PauseListener);
+	}
+
+	void OnDestroy()
+	{
+		Messenger<string, object>.RemoveListener("OnGamePause", PauseListener);
+	}
+
+	void PauseListener(string key, object value)
+	{
+		OnGamePause(value);
 	}
 
 	public void OnGamePause(object value)

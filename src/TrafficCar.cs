@@ -19,6 +19,7 @@ public class TrafficCar : MonoBehaviour {
 
 	void Awake()
 	{
+		Messenger<string, object>.AddListener("OnGamePause", PauseListener);
 		lightGroup[0].SetActive(false);
 		lightGroup[1].SetActive(false);
 		lightGroup[2].SetActive(false);
@@ -92,6 +93,16 @@ public class TrafficCar : MonoBehaviour {
 			}
 			yield return new WaitForSeconds(1);
 		}
+	}
+
+	void OnDestroy()
+	{
+		Messenger<string, object>.RemoveListener("OnGamePause", PauseListener);
+	}
+
+	void PauseListener(string key, object value)
+	{
+		OnGamePause(value);
 	}
 
 	public void OnGamePause(object value)

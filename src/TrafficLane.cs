@@ -14,6 +14,21 @@ public class TrafficLane : MonoBehaviour
 		transform.Translate (speed * Time.deltaTime);
 	}
 	
+	void Awake()
+	{
+		Messenger<string, object>.AddListener("OnGamePause", PauseListener);
+	}
+
+	void OnDestroy()
+	{
+		Messenger<string, object>.RemoveListener("OnGamePause", PauseListener);
+	}
+
+	void PauseListener(string key, object value)
+	{
+		OnGamePause(value);
+	}
+
 	public void OnGamePause(object value)
 	{
 		// Pause toggles Update, which stops the lane and the cars parented to it.

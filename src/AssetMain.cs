@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AssetMain
+{
+	public byte id;
+	public string assetName;
+}
+
+public class AssetMainM : MonoBehaviour
+{
+	public byte id;
+	public string assetName;
+}

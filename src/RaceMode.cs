@@ -1,0 +1,4 @@
+public static class RaceMode
+{
+	public const int OnlineRace = 2;
+}

@@ -1,0 +1,256 @@
+// Stand-in for the game engine's services and plain components, not the engine itself: time, application,
+// saved preferences, input, logging, textures, audio, rendering and physics, only as the game's scripts use them.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute { internal Type m_Type; public RequireComponent(Type type) { m_Type = type; } }
+
+	public static class Debug
+	{
+		public static void Log(object message) { Console.WriteLine(message); }
+		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+		public static void LogException(Exception e)
+		{
+			string[] stack = (e.StackTrace ?? "").Split('\n');
+			Console.WriteLine(e.GetType().Name + ": " + e.Message + " " + stack[0].Trim());
+		}
+	}
+
+	public static class Time
+	{
+		static float m_DeltaTime;
+		public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime * timeScale : m_DeltaTime; } internal set { m_DeltaTime = value; } }
+		public static float unscaledDeltaTime { get; internal set; }
+		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
+		public static float time { get; internal set; }
+		public static float unscaledTime { get; internal set; }
+		public static int frameCount { get; internal set; }
+		public static float timeScale = 1f;
+		internal static void Reset() { m_DeltaTime = unscaledDeltaTime = time = unscaledTime = 0f; frameCount = 0; timeScale = 1f; }
+	}
+
+	public enum SystemLanguage { Afrikaans, Arabic, Chinese, Czech, Danish, Dutch, English, Finnish, French, German, Greek, Hebrew, Hungarian, Indonesian, Italian, Japanese, Korean, Norwegian, Polish, Portuguese, Romanian, Russian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown }
+
+	public static class Application
+	{
+		public static int loadedLevel { get; internal set; }
+		public static string loadedLevelName { get { return Engine.LevelName(loadedLevel); } }
+		public static void LoadLevel(int index) { Engine.RequestLevel(index); }
+		public static void LoadLevel(string name) { Engine.RequestLevel(Engine.LevelIndex(name)); }
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				SystemLanguage lang;
+				CultureInfo c = CultureInfo.CurrentUICulture;
+				while (!c.IsNeutralCulture && !c.Equals(CultureInfo.InvariantCulture)) c = c.Parent;
+				return Enum.TryParse(c.EnglishName, out lang) ? lang : SystemLanguage.Unknown;
+			}
+		}
+	}
+
+	/// Kept in a file that survives runs: PLAYERPREFS_PATH, or .game.prefs in the user's home folder.
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> values;
+		static string path;
+
+		static Dictionary<string, string> Values
+		{
+			get
+			{
+				if (values == null)
+					Open(Environment.GetEnvironmentVariable("PLAYERPREFS_PATH") ??
+						Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game.prefs"));
+				return values;
+			}
+		}
+
+		internal static void Open(string file)
+		{
+			path = file;
+			values = new Dictionary<string, string>();
+			if (File.Exists(file))
+				foreach (string line in File.ReadAllLines(file))
+				{
+					int tab = line.IndexOf('\t');
+					if (tab > 0) values[line.Substring(0, tab)] = line.Substring(tab + 1);
+				}
+		}
+
+		static void Set(string key, string value) { Values[key] = value; Save(); }
+		static string Get(string key) { string v; return Values.TryGetValue(key, out v) ? v : null; }
+
+		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
+		public static int GetInt(string key, int defaultValue = 0) { int v; return int.TryParse(Get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : defaultValue; }
+		public static void SetString(string key, string value) { Set(key, value); }
+		public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
+		public static bool HasKey(string key) { return Values.ContainsKey(key); }
+		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+		public static void DeleteAll() { Values.Clear(); Save(); }
+		public static void Save()
+		{
+			if (values == null) return;
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, string> p in values) lines.Add(p.Key + "\t" + p.Value);
+			File.WriteAllLines(path, lines);
+		}
+	}
+
+	public static class QualitySettings
+	{
+		internal const int defaultLevel = 1;
+		static int level = defaultLevel;
+		public static int GetQualityLevel() { return level; }
+		public static void SetQualityLevel(int index) { level = index; }
+	}
+
+	public static class Input
+	{
+		static Dictionary<string, float> axes = new Dictionary<string, float>();
+		public static Vector3 acceleration { get; set; }
+		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
+		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+		internal static void Reset() { axes.Clear(); acceleration = Vector3.zero; }
+	}
+
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+	/// Its "JPG" is the stand-in's own byte format: width, height, then the pixels' RGBA bytes.
+	public class Texture2D : Object
+	{
+		public int width { get; private set; }
+		public int height { get; private set; }
+		Color[] pixels;
+
+		public Texture2D(int width, int height) { Resize(width, height); }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		void Resize(int w, int h)
+		{
+			width = w; height = h;
+			pixels = new Color[w * h];
+			for (int i = 0; i < pixels.Length; i++) pixels[i] = Color.white;
+		}
+		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
+		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
+		public void Apply() { }
+
+		public byte[] EncodeToJPG()
+		{
+			byte[] data = new byte[8 + pixels.Length * 4];
+			BitConverter.GetBytes(width).CopyTo(data, 0);
+			BitConverter.GetBytes(height).CopyTo(data, 4);
+			for (int i = 0; i < pixels.Length; i++)
+			{
+				Color c = pixels[i];
+				data[8 + i * 4] = (byte)Mathf.RoundToInt(c.r * 255); data[9 + i * 4] = (byte)Mathf.RoundToInt(c.g * 255);
+				data[10 + i * 4] = (byte)Mathf.RoundToInt(c.b * 255); data[11 + i * 4] = (byte)Mathf.RoundToInt(c.a * 255);
+			}
+			return data;
+		}
+
+		public bool LoadImage(byte[] data)
+		{
+			if (data == null || data.Length < 8) return false;
+			int w = BitConverter.ToInt32(data, 0), h = BitConverter.ToInt32(data, 4);
+			if (w < 0 || h < 0 || data.Length != 8 + w * h * 4) return false;
+			Resize(w, h);
+			for (int i = 0; i < pixels.Length; i++)
+				pixels[i] = new Color(data[8 + i * 4] / 255f, data[9 + i * 4] / 255f, data[10 + i * 4] / 255f, data[11 + i * 4] / 255f);
+			return true;
+		}
+	}
+
+	public class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+	}
+
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float pitch = 1f, volume = 1f;
+		public bool loop, mute;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Material() { }
+		public Material(Material source) { color = source.color; name = source.name; }
+	}
+
+	public class Mesh : Object { }
+	public class MeshFilter : Component { public Mesh sharedMesh; public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } } }
+
+	/// Its materials are its own copies of the shared ones, made on first use, so painting them sticks to this renderer.
+	public class MeshRenderer : Component
+	{
+		public bool enabled = true;
+		public Material[] sharedMaterials = new Material[0];
+		Material[] own;
+		public Material[] materials
+		{
+			get
+			{
+				if (own == null)
+				{
+					own = new Material[sharedMaterials.Length];
+					for (int i = 0; i < own.Length; i++) own[i] = sharedMaterials[i] == null ? null : new Material(sharedMaterials[i]);
+				}
+				return own;
+			}
+		}
+		public Material material
+		{
+			get { return materials.Length > 0 ? materials[0] : null; }
+			set { if (materials.Length == 0) own = new Material[1]; own[0] = value; }
+		}
+	}
+
+	[Flags]
+	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+
+	/// Plain physics: moves by its velocity each fixed step unless kinematic or frozen; no collisions.
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public bool isKinematic;
+		public RigidbodyConstraints constraints;
+
+		internal void Step()
+		{
+			if (isKinematic) return;
+			Vector3 move = velocity * Time.fixedDeltaTime;
+			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) move.x = 0;
+			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) move.y = 0;
+			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) move.z = 0;
+			transform.position += move;
+		}
+	}
+
+	public class Collider : Component { public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } } }
+	public struct ContactPoint { public Collider otherCollider; }
+	public class Collision { public ContactPoint[] contacts = new ContactPoint[0]; }
+
+	/// No collision detection: a ray hits nothing.
+	public static class Physics
+	{
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
+	}
+}
