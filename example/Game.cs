@@ -36,7 +36,8 @@ public static class Game
 		else Click(words[0], words.Skip(1).ToArray());
 	}
 
-	// Type.Method or Type#n.Method (the n-th active one); an object's name may stand for the type.
+	// Type.Method or Type#n.Method (the n-th active one); an object's name may stand for the type. Two frames
+	// follow, so a level the click loads is in place and started.
 	static void Click(string target, string[] args)
 	{
 		int dot = target.LastIndexOf('.'), hash = target.IndexOf('#');
@@ -53,6 +54,7 @@ public static class Game
 			values[i] = ps[i].ParameterType.IsEnum ? Enum.Parse(ps[i].ParameterType, args[i]) : Convert.ChangeType(args[i], ps[i].ParameterType, CultureInfo.InvariantCulture);
 		try { found.m.Invoke(found.c, values); }
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+		Engine.Frame();
 		Engine.Frame();
 	}
 

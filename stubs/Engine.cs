@@ -610,7 +610,6 @@ namespace UnityEngine
 			Input.Reset();
 			QualitySettings.SetQualityLevel(QualitySettings.defaultLevel);
 			Application.loadedLevel = 0;
-			if (System.IO.File.Exists(prefsPath)) System.IO.File.Delete(prefsPath);
 			PlayerPrefs.Open(prefsPath);
 		}
 	}
