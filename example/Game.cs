@@ -436,8 +436,10 @@ public static class Game
 		room.roomID = id;
 		room.premiumLevel = premiumLevel;
 		room.price = price;
-		room.reward = Label(name + "Reward", room.gameObject, "Reward");
-		room.fee = Label(name + "Fee", room.gameObject, "Fee");
+		room.reward = Label(name + "Reward", room.gameObject);
+		room.reward.gameObject.AddComponent<UILocalize>().key = "Reward";
+		room.fee = Label(name + "Fee", room.gameObject);
+		room.fee.gameObject.AddComponent<UILocalize>().key = "Fee";
 		room.roomSprite = Add<UI2DSprite>(name + "Sprite", room.gameObject);
 		room.roomSprite.sprite2D = Icon(name);
 	}

@@ -539,7 +539,7 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		static void Each(string message, bool fixedStep)
+		static void Each(string message)
 		{
 			foreach (Component c in components.ToArray())
 			{
@@ -571,11 +571,11 @@ namespace UnityEngine
 			{
 				fixedTime -= Time.fixedDeltaTime;
 				inFixed = true;
-				Each("FixedUpdate", true);
+				Each("FixedUpdate");
 				foreach (Rigidbody rb in Find<Rigidbody>()) rb.Step();
 				inFixed = false;
 			}
-			Each("Update", false);
+			Each("Update");
 			foreach (Pending p in invokes.ToArray())
 			{
 				if (p.due > Time.time) continue;
@@ -583,7 +583,7 @@ namespace UnityEngine
 				if (!p.owner.destroyed) Send(p.owner, p.method);
 			}
 			RunCoroutines(false);
-			Each("LateUpdate", false);
+			Each("LateUpdate");
 			RunCoroutines(true);
 			components.RemoveAll(c => c.destroyed);
 			objects.RemoveAll(o => o.destroyed);

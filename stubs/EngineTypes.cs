@@ -27,7 +27,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		static float m_DeltaTime;
-		public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime * timeScale : m_DeltaTime; } internal set { m_DeltaTime = value; } }
+		public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime : m_DeltaTime; } internal set { m_DeltaTime = value; } }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static float time { get; internal set; }
