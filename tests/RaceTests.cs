@@ -1,0 +1,138 @@
+using UnityEngine;
+using Xunit;
+
+public class RaceTests : Session
+{
+	[Fact]
+	public void RoomNeedsMoneyAndSearchTurnsIntoBotRaceUnlessCancelled()
+	{
+		Do("MnMainMenu.GarageButton", "GarageRoot.SelectButtonClick", "wait 0.1");
+		Assert.Equal("Reward: $200", Text("StreetReward"));
+		Save.money = 99;
+		Do("Street.JoinRoom", "wait 12");
+		Assert.Equal("Not enough cash!", Text("PopupText"));
+		Assert.Equal(0, MnRoom.ins.raceMode);
+		Assert.False(PhotonNetwork.connected);
+		Assert.Equal(3, Application.loadedLevel);
+		Save.money = 5000;
+		Do("RoomSelection.CancelWaiting", "Street.JoinRoom", "wait 5", "RoomSelection.CancelWaiting", "wait 10");
+		Assert.Equal("Fee: $100", Text("StreetFee"));
+		Do("Back.OnClick");
+		Assert.True(On("GarageUI"));
+		Assert.False(On("RoomSelection"));
+		Assert.False(PhotonNetwork.connected);
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal(5000, Save.money);
+		Do("GarageRoot.SelectButtonClick", "Street.JoinRoom", "wait 11.1");
+		Assert.Equal(1, MnRoom.ins.raceMode);
+		Assert.Equal(4900, Save.money);
+		Assert.StartsWith("GS", Text("OpponentName"));
+		Do("wait 2");
+		Assert.Equal(4, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void BotRaceMovesCarByInputAndCreditsScore()
+	{
+		Do("MnMainMenu.GarageButton", "GarageRoot.SelectButtonClick", "Street.JoinRoom");
+		Until(() => Text("Timer") == "1", 20);
+		Assert.False(Race.isRacing);
+		Until(() => Race.isRacing, 2);
+		Assert.Equal("GO!", Text("Timer"));
+		Do("InputCor.SetGas 1", "wait 3");
+		RacingCar car = Race.player;
+		Assert.True(car.velocity.z > 20 && car.transform.position.z > 20);
+		Assert.Equal((car.velocity.z * 2).ToString("F0"), Text("SpeedValue"));
+		float x = car.transform.position.x;
+		Do("tilt 1", "wait 0.5", "tilt 0");
+		Assert.True(car.transform.position.x > x + 1);
+		Do("InputCor.SetBrake 1");
+		Finish();
+		Assert.Equal("Loser", Text("PlayerStatus"));
+		float km = car.transform.position.z * 0.001f;
+		int score = Mathf.RoundToInt((km + Race.topSpeed + Mathf.RoundToInt(km * 5)) * 0.5f);
+		Assert.True(Race.topSpeed >= 40);
+		Assert.Equal(km.ToString("F2") + " KM", Text("Distance"));
+		Assert.Equal(Mathf.RoundToInt(km * 5).ToString(), Text("NearMiss"));
+		Assert.Equal(score.ToString(), Text("RaceScore"));
+		Assert.Equal("$ " + score * 5, Text("TotalReward"));
+		Assert.Equal(4900 + score * 5, Save.money);
+		Assert.Equal(score, Save.tScore);
+		Assert.All(Race.racingCars, c => Assert.True(!c.enabled && c.GetComponent<Rigidbody>().isKinematic));
+		Assert.All(UnityEngine.Object.FindObjectsOfType<TrafficLane>(), l => Assert.False(l.enabled));
+	}
+
+	[Fact]
+	public void OnlineRaceLocksRoomAndOthersLeavingWins()
+	{
+		Do("MnMainMenu.GarageButton", "GarageRoot.SelectButtonClick", "Street.JoinRoom");
+		Assert.True(PhotonNetwork.inRoom);
+		PhotonPlayer other = PhotonNetwork.AddTestPlayer();
+		Assert.False(PhotonNetwork.room.open || PhotonNetwork.room.visible);
+		Assert.Equal(4900, Save.money);
+		Until(() => Race, 3);
+		Do("wait 1");
+		Assert.False(On("Timer"));
+		MnClient.ins.photonView.RPC("ReadyCall", PhotonTargets.All);
+		Until(() => Race.isRacing, 3);
+		Assert.Equal(2, MnRoom.ins.raceMode);
+		PhotonNetwork.RemoveTestPlayer(other);
+		Do("wait 6");
+		Assert.Equal("Winner", Text("PlayerStatus"));
+		Assert.Equal(Race.score * 5 + 200, Race.totalReward);
+		Assert.Equal(4900 + Race.totalReward, Save.money);
+	}
+
+	[Fact]
+	public void PauseSlowMotionCameraAndControlsInRace()
+	{
+		StartBotRace();
+		Do("InputCor.SetGas 1", "MnControlUI.PauseButton");
+		Assert.Equal(0, Time.timeScale);
+		Do("SettingsMenu.SetControlType button", "SettingsMenu.SetLayout right");
+		Assert.Equal(Control.Other, MnInput.ins.control);
+		Assert.True(On("SteerButtons") && On("PedalsLeft"));
+		Assert.False(On("TiltHint") || On("PedalsRight"));
+		Do("MnControlUI.PauseButton", "wait 0.5");
+		Assert.Equal(1, Time.timeScale);
+		Do("UIGame.ToggleSlowMo", "wait 2");
+		Assert.Equal(0.4f, Time.timeScale);
+		Assert.InRange(UIGame.ins.slowMo.fill.fillAmount, 0.58f, 0.62f);
+		Do("wait 3.1");
+		Assert.Equal(1, Time.timeScale);
+		foreach (string cam in new[] { "back", "top", "inner", "normal" })
+		{
+			Do("MnControlUI.NextCam");
+			Assert.Equal(cam, Save.cam);
+		}
+	}
+
+	[Theory]
+	[InlineData("HomeButton", 2)]
+	[InlineData("GarageButton", 3)]
+	public void ResultsButtonsLoadTheirLevels(string button, int level)
+	{
+		StartBotRace();
+		Do("InputCor.SetBrake 1");
+		Finish();
+		Do("MnScorePanel." + button);
+		Assert.Equal(level, Application.loadedLevel);
+		Assert.Equal("$" + Save.money, Text("Money"));
+	}
+
+	[Fact]
+	public void AgainPaysAndWaitsForTheNextRace()
+	{
+		StartBotRace();
+		Do("InputCor.SetBrake 1");
+		Finish();
+		int money = Save.money;
+		MnRace race = Race;
+		Do("MnScorePanel.AgainButton");
+		Assert.False(On("Results"));
+		Assert.Equal("Searching...", Text("OpponentName"));
+		Do("wait 11.1");
+		Assert.Equal(money - 100, Save.money);
+		Until(() => Race && Race != race && Race.isRacing, 10);
+	}
+}
