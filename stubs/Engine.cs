@@ -119,7 +119,6 @@ namespace UnityEngine
 		internal override string GetName() { return owner.name; }
 		internal override void SetName(string value) { owner.name = value; }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
@@ -164,8 +163,6 @@ namespace UnityEngine
 		internal Coroutine inner;
 	}
 
-	public enum Space { World, Self }
-
 	public class Transform : Component
 	{
 		internal List<Transform> children = new List<Transform>();
@@ -176,7 +173,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
 		public void SetParent(Transform newParent) { SetParent(newParent, true); }
@@ -213,10 +209,7 @@ namespace UnityEngine
 			set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public void Translate(Vector3 translation) { position += rotation * translation; }
 		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
@@ -275,7 +268,6 @@ namespace UnityEngine
 			if (levels.ContainsKey(index)) pendingLevel = index;
 			else Debug.LogError("Level " + index + " is not registered");
 		}
-		public static string LevelName(int index) { return levels.ContainsKey(index) ? levels[index].Key : ""; }
 
 		static void LoadPending()
 		{
@@ -552,7 +544,6 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Time.unscaledDeltaTime = FrameTime;
-			Time.unscaledTime += FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			for (bool any = true; any; )

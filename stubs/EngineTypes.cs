@@ -31,10 +31,9 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1f;
-		internal static void Reset() { m_DeltaTime = unscaledDeltaTime = time = unscaledTime = 0f; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { m_DeltaTime = unscaledDeltaTime = time = 0f; frameCount = 0; timeScale = 1f; }
 	}
 
 	public enum SystemLanguage { Afrikaans, Arabic, Chinese, Czech, Danish, Dutch, English, Finnish, French, German, Greek, Hebrew, Hungarian, Indonesian, Italian, Japanese, Korean, Norwegian, Polish, Portuguese, Romanian, Russian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown }
@@ -42,7 +41,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; }
-		public static string loadedLevelName { get { return Engine.LevelName(loadedLevel); } }
 		public static void LoadLevel(int index) { Engine.RequestLevel(index); }
 		public static void LoadLevel(string name) { Engine.RequestLevel(Engine.LevelIndex(name)); }
 		public static SystemLanguage systemLanguage
@@ -94,7 +92,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save()
 		{
@@ -139,8 +136,6 @@ namespace UnityEngine
 			pixels = new Color[w * h];
 			for (int i = 0; i < pixels.Length; i++) pixels[i] = Color.white;
 		}
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
 		public void Apply() { }
 
 		public byte[] EncodeToJPG()
@@ -196,12 +191,11 @@ namespace UnityEngine
 	}
 
 	public class Mesh : Object { }
-	public class MeshFilter : Component { public Mesh sharedMesh; public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } } }
+	public class MeshFilter : Component { public Mesh sharedMesh; }
 
 	/// Its materials are its own copies of the shared ones, made on first use, so painting them sticks to this renderer.
 	public class MeshRenderer : Component
 	{
-		public bool enabled = true;
 		public Material[] sharedMaterials = new Material[0];
 		Material[] own;
 		public Material[] materials
