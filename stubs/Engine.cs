@@ -224,6 +224,7 @@ namespace UnityEngine
 		static List<GameObject> objects = new List<GameObject>();
 		static List<Component> components = new List<Component>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
+		static List<Action> later = new List<Action>();
 		static Dictionary<int, KeyValuePair<string, Action>> levels = new Dictionary<int, KeyValuePair<string, Action>>();
 		static List<GameObject> held;
 		static int pendingLevel = -1;
@@ -242,6 +243,9 @@ namespace UnityEngine
 		internal static bool Live(GameObject go) { return held == null && !go.destroyed && !IsAsset(go); }
 
 		public static void MarkAsset(GameObject go) { go.asset = true; }
+
+		// For the stand-ins of outside services: runs the action at the start of the next frame.
+		public static void Later(Action action) { later.Add(action); }
 
 		public static void Build(Action build)
 		{
@@ -546,6 +550,13 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
+			Action[] due = later.ToArray();
+			later.Clear();
+			foreach (Action a in due)
+			{
+				try { a(); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
 			for (bool any = true; any; )
 			{
 				any = false;
@@ -595,7 +606,7 @@ namespace UnityEngine
 		public static void Reset(string prefsPath)
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) Destroy(go);
-			objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); levels.Clear();
+			objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); levels.Clear(); later.Clear();
 			held = null; pendingLevel = -1; fixedTime = 0;
 			Time.Reset();
 			Input.Reset();

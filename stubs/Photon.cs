@@ -54,19 +54,7 @@ public class Room { public bool visible = true; public bool open = true; }
 
 public static class PhotonNetwork
 {
-	class Handler : UnityEngine.MonoBehaviour
-	{
-		void Update()
-		{
-			if (pendingFrame < 0 || Time.frameCount <= pendingFrame) return;
-			pendingFrame = -1;
-			connected = true;
-			Engine.Broadcast("OnConnectedToMaster");
-		}
-	}
-
-	static Handler handler;
-	static int pendingFrame = -1;
+	static int connectRequest;
 	static bool offline;
 	static int nextViewID = 1000, nextPlayerID = 2;
 	static List<PhotonPlayer> players = new List<PhotonPlayer>();
@@ -87,19 +75,19 @@ public static class PhotonNetwork
 		set
 		{
 			offline = value;
-			if (value) { pendingFrame = -1; connected = true; Engine.Broadcast("OnConnectedToMaster"); }
+			if (value) { connectRequest++; connected = true; Engine.Broadcast("OnConnectedToMaster"); }
 		}
 	}
 
+	// The server answers on a later frame; a disconnect before then cancels it.
 	public static void ConnectUsingSettings(string version)
 	{
-		if (handler == null)
-		{
-			GameObject go = new GameObject("PhotonNetwork");
-			UnityEngine.Object.DontDestroyOnLoad(go);
-			handler = go.AddComponent<Handler>();
-		}
-		pendingFrame = Time.frameCount;
+		int request = ++connectRequest;
+		Engine.Later(() => {
+			if (request != connectRequest) return;
+			connected = true;
+			Engine.Broadcast("OnConnectedToMaster");
+		});
 	}
 
 	public static void JoinRandomRoom(ExitGames.Client.Photon.Hashtable props, int maxPlayers) => Engine.Broadcast("OnPhotonRandomJoinFailed");
@@ -116,7 +104,7 @@ public static class PhotonNetwork
 
 	public static void LeaveRoom() { room = null; isMasterClient = false; players.Clear(); }
 
-	public static void Disconnect() { LeaveRoom(); connected = false; pendingFrame = -1; }
+	public static void Disconnect() { LeaveRoom(); connected = false; connectRequest++; }
 
 	public static void DestroyAll() { }
 

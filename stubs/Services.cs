@@ -59,6 +59,7 @@ public class UM_InAppPurchaseManager
 	}
 }
 
+// An ad loads, and a shown ad is closed, on a later frame, as a real one would be.
 public class UM_AdManager
 {
 	public static UM_AdManager instance = new UM_AdManager();
@@ -66,8 +67,8 @@ public class UM_AdManager
 	public static event Action OnInterstitialLoadFail;
 	public static event Action OnInterstitialClosed;
 	public void Init() { }
-	public void LoadInterstitialAd() => OnInterstitialLoaded?.Invoke();
-	public void ShowInterstitialAd() => OnInterstitialClosed?.Invoke();
+	public void LoadInterstitialAd() => Engine.Later(() => OnInterstitialLoaded?.Invoke());
+	public void ShowInterstitialAd() => Engine.Later(() => OnInterstitialClosed?.Invoke());
 }
 
 public class FBResult { public string Error; }
