@@ -368,7 +368,7 @@ namespace UnityEngine
 			if (outer != null) outer.AddRange(mine);
 			copy.name = src.name + "(Clone)";
 			if (position.HasValue) { copy.transform.localPosition = position.Value; copy.transform.localRotation = rotation; }
-			if (held == null && copy.activeSelf) { copy.active = false; copy.SetActive(true); }
+			if (held == null) ActivationChanged(copy, false);
 			return map[original] as Object;
 		}
 		static GameObject CopyObject(GameObject src, Transform parent, Dictionary<object, object> map)
