@@ -12,6 +12,16 @@ public static class Game
 {
 	static GameObject road, roomSelection, colorButton, wheelButton, decalButton;
 
+	// What the levels' buttons, lists and pedals are wired to. The buttons that the scripts show and hide are
+	// UIButtons in the levels, so they answer only while shown.
+	static readonly string[] Wired = {
+		"MnMainMenu.GarageButton", "MnMainMenu.FacebookLogin", "MnMainMenu.SocialLogin", "MnMainMenu.CheckLeaderBoard",
+		"MnMainMenu.WatchVideo", "PrmInfo.TryBuy", "PurchaseButton.OnClick", "UIPopupList.Select", "SettingsWindow.ResetGame",
+		"GaragePoint.SwapBody", "GarageRoot.SetColorPanel", "GarageRoot.SetWheelPanel", "GarageRoot.SetDecalPanel",
+		"ColorButton.Select", "WheelButton.Select", "DecalButton.Select", "InfoRoom.JoinRoom",
+		"InputCor.SetGas", "InputCor.SetBrake", "UIGame.Horn", "UIGame.ToggleSlowMo", "MnControlUI.NextCam",
+		"MnControlUI.PauseButton", "SettingsMenu.SetControlType", "SettingsMenu.SetLayout" };
+
 	public static void Start()
 	{
 		Engine.RegisterLevel(2, "2_MainMenu", MainMenu);
@@ -36,26 +46,42 @@ public static class Game
 		else Click(words[0], words.Skip(1).ToArray());
 	}
 
-	// Type.Method or Type#n.Method (the n-th active one); an object's name may stand for the type. Two frames
-	// follow, so a level the click loads is in place and started.
+	// Type.Method or Type#n.Method (the n-th active one); an object's name may stand for the type. It reaches a
+	// shown button wired to that method (or a button by its name, with OnClick), else a method in Wired. Two
+	// frames follow, so a level the click loads is in place and started.
 	static void Click(string target, string[] args)
 	{
 		int dot = target.LastIndexOf('.'), hash = target.IndexOf('#');
 		string type = target.Substring(0, hash >= 0 ? hash : Math.Max(dot, 0)), method = target.Substring(dot + 1);
 		int n = hash >= 0 ? int.Parse(target.Substring(hash + 1, dot - hash - 1)) : 1;
-		var found = Object.FindObjectsOfType<MonoBehaviour>()
-			.Where(c => c.GetType().Name == type || c.name == type)
+		var buttons = Object.FindObjectsOfType<UIButton>()
+			.Where(b => args.Length == 0 && ((b.name == type && method == "OnClick") || b.onClick.Any(d => Answers(d.callback, type, method))))
+			.Select(b => (Action)b.OnClick);
+		var scripts = Object.FindObjectsOfType<MonoBehaviour>()
+			.Where(c => (c.GetType().Name == type || c.name == type) && Wired.Contains(c.GetType().Name + "." + method))
 			.Select(c => new { c, m = c.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length) })
-			.Where(x => x.m != null).Skip(n - 1).FirstOrDefault();
-		if (found == null) { Console.WriteLine("  nothing active answers " + target); return; }
-		ParameterInfo[] ps = found.m.GetParameters();
+			.Where(x => x.m != null).Select(x => (Action)(() => x.m.Invoke(x.c, Values(x.m, args))));
+		Action found = buttons.Concat(scripts).Skip(n - 1).FirstOrDefault();
+		if (found == null) { Console.WriteLine("  nothing a player can press answers " + target); return; }
+		try { found(); }
+		catch (Exception e) { Debug.LogException(e is TargetInvocationException ? e.InnerException : e); }
+		Engine.Frame();
+		Engine.Frame();
+	}
+
+	static bool Answers(EventDelegate.Callback callback, string type, string method)
+	{
+		Component c = callback == null ? null : callback.Target as Component;
+		return c != null && callback.Method.Name == method && (c.GetType().Name == type || c.name == type);
+	}
+
+	static object[] Values(MethodInfo m, string[] args)
+	{
+		ParameterInfo[] ps = m.GetParameters();
 		object[] values = new object[ps.Length];
 		for (int i = 0; i < ps.Length; i++)
 			values[i] = ps[i].ParameterType.IsEnum ? Enum.Parse(ps[i].ParameterType, args[i]) : Convert.ChangeType(args[i], ps[i].ParameterType, CultureInfo.InvariantCulture);
-		try { found.m.Invoke(found.c, values); }
-		catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-		Engine.Frame();
-		Engine.Frame();
+		return values;
 	}
 
 	static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -67,6 +93,7 @@ public static class Game
 	}
 	static GameObject At(string name, GameObject parent, float x, float y, float z) { GameObject go = Obj(name, parent); go.transform.localPosition = new Vector3(x, y, z); return go; }
 	static T Add<T>(string name, GameObject parent, bool active = true) where T : Component { return Obj(name, parent, active).AddComponent<T>(); }
+	static UIButton Button(string name, GameObject parent, EventDelegate.Callback click) { UIButton b = Add<UIButton>(name, parent); b.onClick.Add(Call(click)); return b; }
 	static UILabel Label(string name, GameObject parent, string text = "") { UILabel l = Add<UILabel>(name, parent); l.text = text; return l; }
 	static GameObject Asset(string name) { GameObject go = new GameObject(name); Engine.MarkAsset(go); return go; }
 	static Sprite Icon(string name) { Sprite s = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f)); s.name = name; return s; }
@@ -81,6 +108,7 @@ public static class Game
 		MnPopup popup = m.AddComponent<MnPopup>();
 		popup.panel = Obj("Popup", m, false);
 		popup.label = Label("PopupText", popup.panel);
+		Button("Close", popup.panel, popup.Close);
 		m.AddComponent<MnApplication>();
 		m.AddComponent<MnInput>();
 		Assets(m.AddComponent<MnAssets>());
@@ -342,6 +370,8 @@ public static class Game
 		w.control = Popup("Control", go, w.Control);
 		w.layout = Popup("Layout", go, w.Layout);
 		w.language = Popup("Language", go, w.Language);
+		// The toolkit's language selection on this list sets the language before the window saves.
+		w.language.onChange.Insert(0, Call(delegate { Localization.language = w.language.value; }));
 		w.quality = Popup("Quality", go, w.Quality);
 	}
 
@@ -374,8 +404,8 @@ public static class Game
 		g.moneyLabel = Label("Money", ui);
 		g.playerName = Label("PlayerName", ui);
 		g.memberSprite = Add<UI2DSprite>("Member", ui);
-		g.selectButton = Obj("SelectButton", ui);
-		g.buyButton = Obj("BuyButton", ui);
+		g.selectButton = Button("SelectButton", ui, g.SelectButtonClick).gameObject;
+		g.buyButton = Button("BuyButton", ui, g.BuyButtonClick).gameObject;
 		g.priceObject = Obj("PriceTag", ui);
 		g.priceLabel = Label("Price", g.priceObject);
 		g.bottomMenu = Obj("BottomMenu", ui);
@@ -423,10 +453,10 @@ public static class Game
 		r.opponentName = Label("OpponentName", r.waiting, "Searching...");
 		r.roomSprite = Add<UI2DSprite>("RoomSprite", r.waiting);
 		r.priceLabel = Label("Fee", r.waiting);
-		r.cancelButton = Obj("Cancel", r.waiting);
+		r.cancelButton = Button("Cancel", r.waiting, r.CancelWaiting).gameObject;
 		r.randomAlpha = Add<TweenAlpha>("Random", r.waiting);
 		r.randomAlpha.enabled = false;
-		r.backButton = Add<UIButton>("Back", root);
+		r.backButton = Add<UIButton>("Back", r.rooms);
 		return root;
 	}
 
@@ -475,6 +505,7 @@ public static class Game
 		Switch(control.controlUI, "Control", "Wheel", "SteeringWheel");
 		Switch(control.controlUI, "Control", "Button", "SteerButtons");
 		control.settingsMenu = Add<SettingsMenu>("PauseMenu", controls, false);
+		Button("Restart", control.settingsMenu.gameObject, control.Reset);
 
 		ScorePanel(Obj("Score"));
 
@@ -539,6 +570,9 @@ public static class Game
 		s.playerAlpha.enabled = s.oppAlpha.enabled = false;
 		s.buttonAlpha = Add<TweenAlpha>("Buttons", p);
 		s.buttonAlpha.enabled = false;
+		Button("Home", s.buttonAlpha.gameObject, s.HomeButton);
+		Button("Garage", s.buttonAlpha.gameObject, s.GarageButton);
+		Button("Again", s.buttonAlpha.gameObject, s.AgainButton);
 		s.roomSelectionRoot = roomSelection;
 	}
 }

@@ -31,7 +31,8 @@ public class MnControlUI : Singleton<MnControlUI>
 
 	public void Reset()
 	{
-		// Restarts the race by reloading the current scene.
+		// Restarts the race by reloading the current scene, with time running again.
+		Time.timeScale = 1.0f;
 		Application.LoadLevel(Application.loadedLevel);
 	}
 

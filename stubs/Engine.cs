@@ -350,7 +350,8 @@ namespace UnityEngine
 			obj.destroyed = true;
 		}
 
-		// Instantiate: copies the hierarchy, then its serialized fields, with references into the copy pointed at the copy.
+		// Instantiate: copies the hierarchy, then its serialized fields, with references into the copy (and the targets of
+		// delegates, as the engine keeps them by target and method) pointed at the copy.
 		internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
 		{
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
@@ -412,8 +413,10 @@ namespace UnityEngine
 
 		static object CopyValue(object v, Dictionary<object, object> map)
 		{
-			if (v == null || v is string || v is Delegate || v.GetType().IsValueType) return v;
 			object mapped;
+			Delegate d = v as Delegate;
+			if (d != null) return d.Target is Object && map.TryGetValue(d.Target, out mapped) ? Delegate.CreateDelegate(d.GetType(), mapped, d.Method) : v;
+			if (v == null || v is string || v.GetType().IsValueType) return v;
 			if (v is Object) return map.TryGetValue(v, out mapped) ? mapped : v;
 			Array a = v as Array;
 			if (a != null)

@@ -42,7 +42,6 @@ public static class Localization
 {
 	static string[] langs;
 	static Dictionary<string, string[]> texts;
-	static int column;
 
 	static void Load()
 	{
@@ -61,10 +60,13 @@ public static class Localization
 
 	public static string[] knownLanguages { get { Load(); return langs; } }
 
+	// The choice is kept in PlayerPrefs "Language" and read back from there, as the toolkit does.
+	static int column { get { return Math.Max(0, Array.IndexOf(langs, PlayerPrefs.GetString("Language"))); } }
+
 	public static string language
 	{
 		get { Load(); return langs[column]; }
-		set { Load(); int i = Array.IndexOf(langs, value); if (i >= 0) column = i; }
+		set { Load(); if (Array.IndexOf(langs, value) >= 0) PlayerPrefs.SetString("Language", value); }
 	}
 
 	public static string Get(string key)
