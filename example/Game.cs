@@ -11,6 +11,7 @@ using Object = UnityEngine.Object;
 public static class Game
 {
 	static GameObject road, roomSelection, colorButton, wheelButton, decalButton;
+	const int TrafficLayer = 8;
 
 	// What the levels' buttons, lists and pedals are wired to. The buttons that the scripts show and hide are
 	// UIButtons in the levels, so they answer only while shown.
@@ -97,6 +98,15 @@ public static class Game
 	static UILabel Label(string name, GameObject parent, string text = "") { UILabel l = Add<UILabel>(name, parent); l.text = text; return l; }
 	static GameObject Asset(string name) { GameObject go = new GameObject(name); Engine.MarkAsset(go); return go; }
 	static Sprite Icon(string name) { Sprite s = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f)); s.name = name; return s; }
+	// A box as the scenes place them: car-high (y 0 to 1.5), or under the road (y -2) for the road pieces' borders.
+	static BoxCollider Box(Component on, float x, float z, float width, float length, bool trigger = true, float y = 0.75f)
+	{
+		BoxCollider b = on.gameObject.AddComponent<BoxCollider>();
+		b.center = new Vector3(x, y, z);
+		b.size = new Vector3(width, y < 0 ? 1 : 1.5f, length);
+		b.isTrigger = trigger;
+		return b;
+	}
 	static EventDelegate Call(EventDelegate.Callback callback) { return new EventDelegate(callback); }
 
 	static void Managers()
@@ -152,7 +162,7 @@ public static class Game
 		a.audioSources = AudioPrefab();
 		road = Asset("Road");
 		road.AddComponent<Road>().lenght = 200;
-		Obj("RoadBorder", road);
+		Box(At("RoadBorder", road, 0, 0, 200).transform, 0, 0, 20, 1, false, -2);
 		roomSelection = RoomSelectionUI(true);
 		Engine.MarkAsset(roomSelection);
 		colorButton = ButtonPrefab<ColorButton>("ColorButton");
@@ -205,8 +215,11 @@ public static class Game
 		t.spawnRate = 80;
 		TrafficCar car = go.AddComponent<TrafficCar>();
 		car.rigid = go.AddComponent<Rigidbody>();
+		Box(Obj("TrafficCar", go).transform, 0, 0, 2, 4.5f, false).gameObject.layer = TrafficLayer;
 		car.colF = Add<ColliderCounter>("Front", go);
+		Box(car.colF, 0, 5, 1.5f, 4);
 		car.sideCol = new[] { At("Left", go, -3.5f, 0, 0).AddComponent<ColliderCounter>(), At("Right", go, 3.5f, 0, 0).AddComponent<ColliderCounter>() };
+		foreach (ColliderCounter side in car.sideCol) Box(side, 0, 0, 2, 6);
 		car.lightGroup = new[] { Obj("BrakeLights", go), Obj("LeftSignal", go), Obj("RightSignal", go) };
 		return t;
 	}
@@ -215,6 +228,7 @@ public static class Game
 	{
 		GameObject car = Asset("RacingCar");
 		car.AddComponent<Rigidbody>();
+		Box(car.transform, 0, 0, 1.8f, 4.5f, false);
 		car.AddComponent<PhotonView>();
 		car.AddComponent<RacingCar>().enabled = false;
 		car.AddComponent<PlayerEffects>();
@@ -275,12 +289,17 @@ public static class Game
 		GameObject guide = Asset("TrafficGuide");
 		TrafficGuide g = guide.AddComponent<TrafficGuide>();
 		g.rangeCasters = new[] { At("Lane0", guide, -3.5f, 0, 0).AddComponent<RangeCaster>(), At("Lane1", guide, 0, 0, 0).AddComponent<RangeCaster>(), At("Lane2", guide, 3.5f, 0, 0).AddComponent<RangeCaster>() };
+		foreach (RangeCaster caster in g.rangeCasters) caster.mask.value = 1 << TrafficLayer;
 		GameObject go = Asset("BotDriver");
 		BotDriver bot = go.AddComponent<BotDriver>();
 		bot.colN = Add<ColliderCounter>("Near", go);
 		bot.colBr = Add<ColliderCounter>("Brake", go);
 		bot.colL = Add<ColliderCounter>("Left", go);
 		bot.colR = Add<ColliderCounter>("Right", go);
+		Box(bot.colN, 0, 8, 1.5f, 10);
+		Box(bot.colBr, 0, 4.5f, 1.5f, 4);
+		Box(bot.colL, -3, 0, 2, 8);
+		Box(bot.colR, 3, 0, 2, 8);
 		bot.guide = g;
 		return go;
 	}
@@ -514,12 +533,20 @@ public static class Game
 		traffic.AddComponent<PhotonView>();
 		GameObject ahead = Obj("Ahead", traffic);
 		ahead.AddComponent<FollowElement>();
+		ahead.AddComponent<Rigidbody>().isKinematic = true;
+		Box(At("RoadMaker", ahead, 0, 0, 95).AddComponent<RoadMaker>(), 0, 0, 20, 190, true, -2);
+		GameObject behind = Obj("Behind", traffic);
+		behind.AddComponent<FollowElement>().followOrder = 1;
+		behind.AddComponent<Rigidbody>().isKinematic = true;
+		Box(At("RoadDestroyer", behind, 0, 0, -50).AddComponent<RoadDestroyer>(), 0, 0, 20, 10, true, -2);
+		Box(At("CarDestroyer", behind, 0, 0, -50).AddComponent<CarDestroyer>(), 0, 0, 20, 4);
 		spawner.lanes = new TrafficLane[3];
 		spawner.spawnPoints = new TrafficSpawnPoint[3];
 		for (int i = 0; i < 3; i++)
 		{
 			spawner.lanes[i] = At("Lane" + i, traffic, 0, 0, 0).AddComponent<TrafficLane>();
 			spawner.spawnPoints[i] = At("SpawnPoint" + i, ahead, 3.5f * (i - 1), 0, 150).AddComponent<TrafficSpawnPoint>();
+			Box(spawner.spawnPoints[i], 0, 0, 2.5f, 6);
 		}
 	}
 

@@ -44,6 +44,7 @@ namespace UnityEngine
 	{
 		internal List<Component> components = new List<Component>();
 		internal bool active = true, asset, kept;
+		public int layer;
 		public Transform transform { get; private set; }
 
 		public GameObject() : this("New Game Object") { }
@@ -376,6 +377,7 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name);
 			go.active = src.active;
+			go.layer = src.layer;
 			map[src] = go;
 			map[src.transform] = go.transform;
 			Transform t = go.transform;
@@ -578,6 +580,7 @@ namespace UnityEngine
 				inFixed = true;
 				Each("FixedUpdate");
 				foreach (Rigidbody rb in Find<Rigidbody>()) rb.Step();
+				Physics.Step();
 				inFixed = false;
 			}
 			Each("Update");
@@ -611,6 +614,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) Destroy(go);
 			objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); levels.Clear(); later.Clear();
 			held = null; pendingLevel = -1; fixedTime = 0;
+			Physics.Reset();
 			Time.Reset();
 			Input.Reset();
 			QualitySettings.SetQualityLevel(QualitySettings.defaultLevel);

@@ -220,7 +220,7 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
-	/// Plain physics: moves by its velocity each fixed step unless kinematic or frozen; no collisions.
+	/// Plain physics: moves by its velocity each fixed step unless kinematic or frozen; nothing bounces or pushes.
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
@@ -238,13 +238,103 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider : Component { public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } } }
+	public class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+	}
+
+	/// Its box is in world space, from its object's position and scale; rotation is ignored.
+	public class BoxCollider : Collider
+	{
+		public Vector3 center, size = Vector3.one;
+
+		public float[] Box()
+		{
+			Vector3 scale = Vector3.one;
+			for (Transform t = transform; t != null; t = t.parent) scale = Vector3.Scale(scale, t.localScale);
+			Vector3 c = transform.position + Vector3.Scale(center, scale), h = Vector3.Scale(size, scale) * 0.5f;
+			h = new Vector3(Mathf.Abs(h.x), Mathf.Abs(h.y), Mathf.Abs(h.z));
+			return new[] { c.x - h.x, c.y - h.y, c.z - h.z, c.x + h.x, c.y + h.y, c.z + h.z };
+		}
+	}
+
 	public struct ContactPoint { public Collider otherCollider; }
 	public class Collision { public ContactPoint[] contacts = new ContactPoint[0]; }
 
-	/// No collision detection: a ray hits nothing.
+	/// Plain queries, no physics response: trigger and collision messages when boxes start or stop overlapping, and rays.
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
+		static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+		// After the bodies move: two enabled boxes on active objects, not on the same Rigidbody, one of them on a Rigidbody.
+		// A box that is destroyed or switched off while it overlaps gets no exit message, as in the engine.
+		internal static void Step()
+		{
+			List<BoxCollider> all = Engine.Find<BoxCollider>().FindAll(c => c.enabled);
+			List<float[]> boxes = all.ConvertAll(c => c.Box());
+			List<Rigidbody> bodies = all.ConvertAll(c => c.attachedRigidbody);
+			int[] order = new int[all.Count];
+			for (int i = 0; i < order.Length; i++) order[i] = i;
+			Array.Sort(order, (x, y) => x == y ? 0 : boxes[x][2] != boxes[y][2] ? boxes[x][2].CompareTo(boxes[y][2]) : x.CompareTo(y));
+			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+			for (int oi = 0; oi < order.Length; oi++)
+				for (int oj = oi + 1; oj < order.Length && boxes[order[oj]][2] < boxes[order[oi]][5]; oj++)
+				{
+					int i = Math.Min(order[oi], order[oj]), j = Math.Max(order[oi], order[oj]);
+					Collider a = all[i], b = all[j];
+					if ((object)bodies[i] == bodies[j] || !Overlap(boxes[i], boxes[j])) continue;
+					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
+					now.Add(pair);
+					if (touching.Remove(pair)) continue;
+					if (a.isTrigger || b.isTrigger) { Send(a, "OnTriggerEnter", b); Send(b, "OnTriggerEnter", a); }
+					else { Send(a, "OnCollisionEnter", Hit(b)); Send(b, "OnCollisionEnter", Hit(a)); }
+				}
+			foreach (KeyValuePair<Collider, Collider> p in touching)
+				if (all.Contains((BoxCollider)p.Key) && all.Contains((BoxCollider)p.Value) && (p.Key.isTrigger || p.Value.isTrigger))
+				{
+					Send(p.Key, "OnTriggerExit", p.Value);
+					Send(p.Value, "OnTriggerExit", p.Key);
+				}
+			touching = now;
+		}
+
+		internal static void Reset() { touching.Clear(); }
+
+		static bool Overlap(float[] a, float[] b)
+		{
+			for (int k = 0; k < 3; k++) if (a[k] >= b[k + 3] || b[k] >= a[k + 3]) return false;
+			return true;
+		}
+
+		static Collision Hit(Collider other) { return new Collision { contacts = new[] { new ContactPoint { otherCollider = other } } }; }
+
+		static void Send(Collider to, string message, object arg)
+		{
+			foreach (MonoBehaviour mb in to.GetComponents<MonoBehaviour>())
+				if (mb.awoken && !mb.destroyed) Engine.Send(mb, message, arg);
+		}
+
+		/// The nearest solid box along the ray within maxDistance, on a layer of the mask, that the ray does not start inside.
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
+		{
+			hit = new RaycastHit { distance = float.MaxValue };
+			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
+			foreach (BoxCollider c in Engine.Find<BoxCollider>())
+			{
+				if (!c.enabled || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				float[] box = c.Box();
+				float near = float.MinValue, far = float.MaxValue;
+				for (int k = 0; k < 3 && near <= far; k++)
+				{
+					if (d[k] == 0) { if (o[k] < box[k] || o[k] > box[k + 3]) far = float.MinValue; continue; }
+					float t1 = (box[k] - o[k]) / d[k], t2 = (box[k + 3] - o[k]) / d[k];
+					near = Math.Max(near, Math.Min(t1, t2));
+					far = Math.Min(far, Math.Max(t1, t2));
+				}
+				if (near <= far && near >= 0 && near <= maxDistance && near < hit.distance) hit.distance = near;
+			}
+			return hit.distance <= maxDistance;
+		}
 	}
 }

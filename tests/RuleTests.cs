@@ -71,7 +71,7 @@ public class RuleTests : Session
 		bot.colBr.colCount = 1;
 		Engine.Frame();
 		Assert.Equal(-1, bot.gas);
-		bot.colBr.colCount = 0;
+		bot.colBr.colCount = bot.colL.colCount = 0;
 		bot.guide.targetX = bot.transform.position.x - 3;
 		Engine.Frame();
 		Assert.Equal(-1, bot.dir);
@@ -97,17 +97,31 @@ public class RuleTests : Session
 		}
 	}
 
+	// The bot gets the player's body, so only traffic makes a gap: the race ends because the bot meets it.
 	[Fact]
-	public void TrafficSpawnerSkipsBusyLanes()
+	public void RoadPiecesTrafficAndTheBotMeetOnTheRoad()
 	{
+		DBM0 bodies = MnAssets.ins.dbParts.db0[0];
+		bodies.assets = new[] { bodies.assets[0] };
 		StartBotRace();
-		TrafficSpawner spawner = Find<TrafficSpawner>();
-		foreach (TrafficSpawnPoint p in spawner.spawnPoints) p.count = 1;
-		Do("wait 5");
-		Assert.Empty(UnityEngine.Object.FindObjectsOfType<TrafficCar>());
-		foreach (TrafficSpawnPoint p in spawner.spawnPoints) p.count = 0;
-		Do("wait 3");
-		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<TrafficCar>());
+		BotDriver bot = Find<BotDriver>();
+		Do("InputCor.SetGas 1");
+		bool botBraked = false;
+		int frame = 0;
+		Until(() => {
+			botBraked |= bot.gas == -1;
+			if (++frame % 25 != 0) return !Race.isRacing;
+			RacingCar last = Race.racingCars[1];
+			Assert.InRange(UnityEngine.Object.FindObjectsOfType<Road>().Length, 2, 6);
+			TrafficCar[] traffic = UnityEngine.Object.FindObjectsOfType<TrafficCar>();
+			Assert.All(traffic, t => Assert.True(t.transform.position.z > last.transform.position.z - 60));
+			foreach (TrafficCar a in traffic)
+				foreach (TrafficCar b in traffic)
+					Assert.True(a == b || Mathf.Abs(a.transform.position.x - b.transform.position.x) > 1 || Mathf.Abs(a.transform.position.z - b.transform.position.z) >= 4.5f);
+			return !Race.isRacing;
+		}, 120);
+		Assert.True(botBraked);
+		Assert.Equal("Winner", Text("PlayerStatus"));
 	}
 
 	[Fact]
