@@ -231,6 +231,7 @@ public static class Game
 		Box(car.transform, 0, 0, 1.8f, 4.5f, false);
 		car.AddComponent<PhotonView>();
 		car.AddComponent<RacingCar>().enabled = false;
+		car.AddComponent<MultiDriver>();
 		car.AddComponent<PlayerEffects>();
 		car.AddComponent<EffectsAudio>().audios = new byte[] { 0 };
 		GameObject tilt = Obj("Tilt", car);

@@ -31,12 +31,17 @@ public class PhotonPlayer
 	public PhotonPlayer(int id) { ID = id; }
 }
 
+// Writing appends each value; reading takes them back in the order they were written.
 public class PhotonStream
 {
 	public bool isWriting;
-	public void Serialize(ref Vector3 v) { }
-	public void Serialize(ref Quaternion v) { }
-	public void Serialize(ref float v) { }
+	List<object> data;
+	int read;
+	public PhotonStream(bool write, object[] incoming) { isWriting = write; data = new List<object>(incoming ?? new object[0]); }
+	public void Serialize(ref Vector3 v) => Next(ref v);
+	public void Serialize(ref Quaternion v) => Next(ref v);
+	public void Serialize(ref float v) => Next(ref v);
+	void Next<T>(ref T v) { if (isWriting) data.Add(v); else v = (T)data[read++]; }
 }
 
 public class PhotonMessageInfo { }

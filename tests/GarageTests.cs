@@ -26,7 +26,7 @@ public class GarageTests : Session
 	{
 		Do("MnMainMenu.GarageButton", "GarageRoot.SetColorPanel", "ColorButton#2.Select", "GarageRoot.BuyButtonClick",
 			"GarageRoot.SetWheelPanel", "WheelButton#2.Select", "GarageRoot.BuyButtonClick",
-			"GarageRoot.SetDecalPanel", "DecalButton#3.Select", "GarageRoot.BuyButtonClick");
+			"GarageRoot.SetDecalPanel", "DecalButton#3.Select", "GarageRoot.BuyButtonClick", "GarageRoot.BuyButtonClick");
 		Assert.Equal("$3500", Text("Money"));
 		BuilderAll car = GaragePoint.ins.builderAll;
 		Assert.Equal(Color.red, car.paints[0]);

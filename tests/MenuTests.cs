@@ -79,6 +79,17 @@ public class MenuTests : Session
 	}
 
 	[Fact]
+	public void ChosenLanguageShowsNowAndAtTheNextStart()
+	{
+		Save.money = 0;
+		Do("Language.Select GERMAN", "Language.Select KLINGON", "Premium.TryBuy");
+		Assert.Equal("Nicht genug Geld!", Text("PopupText"));
+		Restart();
+		Do("VIP.TryBuy");
+		Assert.Equal("Nicht genug Geld!", Text("PopupText"));
+	}
+
+	[Fact]
 	public void PremiumLastsThirtyDaysAndEndsAtStartWhenExpired()
 	{
 		Do("Premium.TryBuy");
@@ -98,7 +109,7 @@ public class MenuTests : Session
 	[Fact]
 	public void PurchaseAddsRewardOnlyWhenPaid()
 	{
-		Do("Cash10000.OnClick");
+		Do("Cash10000.OnClick", "Cash10000.OnSuccess", "MnPlayer.AddMoney 100000");
 		Assert.Equal(5000, Save.money);
 		UM_InAppPurchaseManager.AnswerPaidForTest(true);
 		Do("Cash10000.OnClick", "wait 1.1");

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +17,9 @@ public class RaceTests : Session
 		Assert.False(PhotonNetwork.connected);
 		Assert.Equal(3, Application.loadedLevel);
 		Save.money = 5000;
-		Do("RoomSelection.CancelWaiting", "Street.JoinRoom", "wait 5", "RoomSelection.CancelWaiting", "wait 10");
+		Do("RoomSelection.CancelWaiting", "Street.JoinRoom", "wait 3", "Back.OnClick");
+		Assert.True(On("Waiting"));
+		Do("RoomSelection.CancelWaiting", "wait 15");
 		Assert.Equal("Fee: $100", Text("StreetFee"));
 		Do("Back.OnClick");
 		Assert.True(On("GarageUI"));
@@ -62,24 +66,39 @@ public class RaceTests : Session
 		Assert.All(UnityEngine.Object.FindObjectsOfType<TrafficLane>(), l => Assert.False(l.enabled));
 	}
 
-	[Fact]
-	public void OnlineRaceLocksRoomAndOthersLeavingWins()
+	// The test plays the other client's part, as its own MnClient and MultiDriver would send it.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void OnlineRaceLocksRoomAndEndsAtTheFinishOrWhenTheOtherLeaves(bool otherLeaves)
 	{
+		TextWriter console = Console.Out, log = new StringWriter();
+		Console.SetOut(log);
 		Do("MnMainMenu.GarageButton", "GarageRoot.SelectButtonClick", "Street.JoinRoom");
 		Assert.True(PhotonNetwork.inRoom);
 		PhotonPlayer other = PhotonNetwork.AddTestPlayer();
 		Assert.False(PhotonNetwork.room.open || PhotonNetwork.room.visible);
 		Assert.Equal(4900, Save.money);
 		Until(() => Race, 3);
+		PhotonView client = MnClient.ins.photonView;
+		client.RPC("SpawnAvatar", PhotonTargets.All, 1, 2001);
+		client.RPC("AvatarBuilder", PhotonTargets.All, 1, StSerializer.SerializeObj(new BuilderData()));
 		Do("wait 1");
 		Assert.False(On("Timer"));
-		MnClient.ins.photonView.RPC("ReadyCall", PhotonTargets.All);
+		client.RPC("ReadyCall", PhotonTargets.All);
 		Until(() => Race.isRacing, 3);
 		Assert.Equal(2, MnRoom.ins.raceMode);
-		PhotonNetwork.RemoveTestPlayer(other);
-		Do("wait 6");
-		Assert.Equal("Winner", Text("PlayerStatus"));
-		Assert.Equal(Race.score * 5 + 200, Race.totalReward);
+		MultiDriver stream = Race.opponent.GetComponent<MultiDriver>();
+		Action send = () => stream.OnPhotonSerializeView(new PhotonStream(false, new object[] { 1f, Race.opponent.velocity }), new PhotonMessageInfo());
+		Do("InputCor.SetBrake 1");
+		Until(() => { send(); return Race.distance < -20; }, 5);
+		if (otherLeaves) PhotonNetwork.RemoveTestPlayer(other);
+		Until(() => { send(); return !Race.isRacing; }, 60);
+		Finish();
+		Console.SetOut(console);
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Equal(otherLeaves ? "Winner" : "Loser", Text("PlayerStatus"));
+		Assert.Equal(Race.score * 5 + (otherLeaves ? 200 : 0), Race.totalReward);
 		Assert.Equal(4900 + Race.totalReward, Save.money);
 	}
 
@@ -105,6 +124,12 @@ public class RaceTests : Session
 			Do("MnControlUI.NextCam");
 			Assert.Equal(cam, Save.cam);
 		}
+		MnRace race = Race;
+		Do("MnControlUI.Reset", "MnControlUI.PauseButton", "MnControlUI.Reset");
+		Assert.NotSame(race, Race);
+		Until(() => Race.isRacing, 5);
+		Do("wait 1");
+		Assert.True(Race.player.velocity.z > 10);
 	}
 
 	[Theory]
@@ -120,17 +145,27 @@ public class RaceTests : Session
 		Assert.Equal("$" + Save.money, Text("Money"));
 	}
 
-	[Fact]
-	public void AgainPaysAndWaitsForTheNextRace()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AgainPaysAndWaitsForTheNextRaceUnlessCancelled(bool cancel)
 	{
 		StartBotRace();
-		Do("InputCor.SetBrake 1");
+		Do("InputCor.SetBrake 1", "MnScorePanel.AgainButton");
+		Assert.True(Race.isRacing);
 		Finish();
 		int money = Save.money;
 		MnRace race = Race;
 		Do("MnScorePanel.AgainButton");
 		Assert.False(On("Results"));
 		Assert.Equal("Searching...", Text("OpponentName"));
+		if (cancel)
+		{
+			Do("wait 2", "RoomSelection.CancelWaiting", "Back.OnClick", "wait 15");
+			Assert.Equal(2, Application.loadedLevel);
+			Assert.Equal(money, Save.money);
+			return;
+		}
 		Do("wait 11.1");
 		Assert.Equal(money - 100, Save.money);
 		Until(() => Race && Race != race && Race.isRacing, 10);
