@@ -1,4 +1,5 @@
 #pragma warning disable SYSLIB0050
+using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Serialization;
 using UnityEngine;
@@ -97,7 +98,8 @@ public class RuleTests : Session
 		}
 	}
 
-	// The bot gets the player's body, so only traffic makes a gap: the race ends because the bot meets it.
+	// A parked car holds each spawn point, so nothing spawns. Then the bot gets the player's body, so only traffic
+	// makes a gap: the race ends because the bot meets it.
 	[Fact]
 	public void RoadPiecesTrafficAndTheBotMeetOnTheRoad()
 	{
@@ -106,6 +108,22 @@ public class RuleTests : Session
 		StartBotRace();
 		BotDriver bot = Find<BotDriver>();
 		Do("InputCor.SetGas 1");
+		TrafficSpawnPoint[] points = Find<TrafficSpawner>().spawnPoints;
+		GameObject[] parked = new GameObject[points.Length];
+		for (int i = 0; i < points.Length; i++)
+		{
+			parked[i] = (GameObject)UnityEngine.Object.Instantiate(MnAssets.ins.dbTraffic.assets[0].gameObject, points[i].transform.position, Quaternion.identity);
+			parked[i].transform.SetParent(points[i].transform);
+			parked[i].GetComponent<TrafficCar>().enabled = false;
+		}
+		HashSet<TrafficCar> before = new HashSet<TrafficCar>(UnityEngine.Object.FindObjectsOfType<TrafficCar>());
+		Do("wait 5");
+		Assert.Subset(before, new HashSet<TrafficCar>(UnityEngine.Object.FindObjectsOfType<TrafficCar>()));
+		Assert.All(points, p => Assert.Equal(1, p.count));
+		foreach (GameObject car in parked) car.transform.position += new Vector3(0, 50, 0);
+		Engine.Frame();
+		Assert.All(points, p => Assert.Equal(0, p.count));
+		foreach (GameObject car in parked) UnityEngine.Object.Destroy(car);
 		bool botBraked = false;
 		int frame = 0;
 		Until(() => {
