@@ -249,7 +249,7 @@ namespace UnityEngine
 	{
 		public Vector3 center, size = Vector3.one;
 
-		public float[] Box()
+		internal float[] Box()
 		{
 			Vector3 scale = Vector3.one;
 			for (Transform t = transform; t != null; t = t.parent) scale = Vector3.Scale(scale, t.localScale);
@@ -276,7 +276,7 @@ namespace UnityEngine
 			List<Rigidbody> bodies = all.ConvertAll(c => c.attachedRigidbody);
 			int[] order = new int[all.Count];
 			for (int i = 0; i < order.Length; i++) order[i] = i;
-			Array.Sort(order, (x, y) => x == y ? 0 : boxes[x][2] != boxes[y][2] ? boxes[x][2].CompareTo(boxes[y][2]) : x.CompareTo(y));
+			Array.Sort(order, (x, y) => boxes[x][2].CompareTo(boxes[y][2]));
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int oi = 0; oi < order.Length; oi++)
 				for (int oj = oi + 1; oj < order.Length && boxes[order[oj]][2] < boxes[order[oi]][5]; oj++)
