@@ -66,9 +66,17 @@ public class MnMainMenu : Singleton<MnMainMenu>
         public void SocialLogin ()
         {
                 MnDebug.ins.Log("SocialLogin");
+                UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+                UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
                 UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
                 UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
                 UM_GameServiceManager.instance.Connect();
+        }
+
+        void OnDestroy ()
+        {
+                UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+                UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
         }
 
         private void OnPlayerConnected()

@@ -140,7 +140,7 @@ public class MnRace : Singleton<MnRace>
 	public void DestroyOpponent()
 	{
 		MnDebug.ins.Log ("DestroyOpponent");
-		if(opponent){Destroy (opponent);}
+		if(opponent && opponent != player){Destroy (opponent.gameObject);}
 		opponent=player;
 		SetList ();
 	}
@@ -154,11 +154,11 @@ public class MnRace : Singleton<MnRace>
 	IEnumerator RaceStarter()
 	{
 		startTimer=3f;
-		while(startTimer>1f)
+		while(startTimer>0f)
 		{
 			Debug.Log(startTimer);
-			startTimer--;
 			UIGame.ins.timerLabel.text = startTimer.ToString("F0");
+			startTimer--;
 			yield return new WaitForSeconds(1f);
 		}
 		isRacing=true;

@@ -42,7 +42,7 @@ public class MnUnity : Singleton<MnUnity>
 		if(IsAdReady ("rewardedVideoZone"))
 		{
 			ShowOptions myoption = new ShowOptions();
-			myoption.resultCallback = delegate(ShowResult result) {MnPlayer.ins.AddMoney(200);};
+			myoption.resultCallback = delegate(ShowResult result) {if(result == ShowResult.Finished){MnPlayer.ins.AddMoney(200);}};
 			Advertisement.Show ("rewardedVideoZone", myoption);
 		}
 	}

@@ -116,9 +116,11 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		static bool initialized;
+		static ShowResult answer = ShowResult.Finished;
+		public static void AnswerForTest(ShowResult result) { answer = result; }
 		public static void Initialize(string gameId, bool testMode) { initialized = true; }
 		public static bool IsReady(string zone) => initialized;
-		public static void Show(string zone, ShowOptions options) => options.resultCallback(ShowResult.Finished);
+		public static void Show(string zone, ShowOptions options) => options.resultCallback(answer);
 	}
 }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 public abstract class Session : Play
@@ -120,6 +121,10 @@ public class MenuTests : Session
 	[Fact]
 	public void VideoFacebookSocialAndLeaderboardShowOnTheMenu()
 	{
+		Advertisement.AnswerForTest(ShowResult.Skipped);
+		Do("MnMainMenu.WatchVideo");
+		Assert.Equal("$5000", Text("Money"));
+		Advertisement.AnswerForTest(ShowResult.Finished);
 		Do("MnMainMenu.WatchVideo");
 		Assert.Equal("$5200", Text("Money"));
 		Do("MnMainMenu.FacebookLogin");

@@ -30,6 +30,7 @@ public abstract class Play : IDisposable
 		SPFacebook.instance = new SPFacebook();
 		UM_GameServiceManager.instance = new UM_GameServiceManager();
 		UM_InAppPurchaseManager.AnswerPaidForTest(false);
+		UnityEngine.Advertisements.Advertisement.AnswerForTest(UnityEngine.Advertisements.ShowResult.Finished);
 		UnityEngine.Random.InitState(7);
 		Game.Start();
 	}

@@ -86,7 +86,7 @@ public class RaceTests : Session
 		Do("wait 1");
 		Assert.False(On("Timer"));
 		client.RPC("ReadyCall", PhotonTargets.All);
-		Until(() => Race.isRacing, 3);
+		Until(() => Race.isRacing, 4);
 		Assert.Equal(2, MnRoom.ins.raceMode);
 		MultiDriver stream = Race.opponent.GetComponent<MultiDriver>();
 		Action send = () => stream.OnPhotonSerializeView(new PhotonStream(false, new object[] { 1f, Race.opponent.velocity }), new PhotonMessageInfo());
@@ -137,12 +137,18 @@ public class RaceTests : Session
 	[InlineData("GarageButton", 3)]
 	public void ResultsButtonsLoadTheirLevels(string button, int level)
 	{
+		Do("MnMainMenu.SocialLogin");
 		StartBotRace();
 		Do("InputCor.SetBrake 1");
 		Finish();
+		TextWriter console = Console.Out, log = new StringWriter();
+		Console.SetOut(log);
 		Do("MnScorePanel." + button);
+		Console.SetOut(console);
 		Assert.Equal(level, Application.loadedLevel);
 		Assert.Equal("$" + Save.money, Text("Money"));
+		// The menu that was left hears the social login no more; the new one logs in again.
+		Assert.Equal(level == 2 ? 1 : 0, log.ToString().Split("Player Connected").Length - 1);
 	}
 
 	[Theory]
